@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using NetOffice.OutlookApi;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+namespace GDrive.Explorer.MSOfficeAddIn.Clients
+{
+    class OutlookClient:BaseClient
+    {
+        Application app;
+        public OutlookClient()
+        {
+            // Attaches to the already running Outlook instance; throws if none is registered as
+            // active.
+            object obj = Marshal.GetActiveObject("Outlook.Application");
+            app = new Application(null, obj);
+        }
+
+        public override string ActiveDocument
+        {
+            get
+            {
+                // The cast gives null when the open item is not a mail, and the next line then
+                // throws; OnAction shows that as an error box.
+                MailItem mail = app.ActiveInspector().CurrentItem as MailItem;
+                // An empty subject still yields a usable file name by stamping the creation time
+                // down to the second.
+                string mailSubject = string.IsNullOrEmpty(mail.Subject) ? ("No Subject - " + mail.CreationTime.ToString("yyyyMMddHHmmss")) : mail.Subject;
+
+                //removed invalid file name characters from mail subject
+                char[] invalidChars = Path.GetInvalidFileNameChars();
+                foreach (char chr in invalidChars)
+                {
+                    mailSubject = mailSubject.Replace(chr.ToString(), string.Empty);
+                }
+
+                //create file in temp folder
+                string tempFile = Path.Combine(Path.GetTempPath(), mailSubject.Replace(':', ' ').TrimEnd('.') + ".msg");
+                mail.SaveAs(tempFile);
+                return tempFile;
+            }
+        }
+    }
+}
