@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using NetOffice.OfficeApi;
-using NetOffice.OfficeApi.Enums;
 using NetOffice.Tools;
 
 namespace GDrive.Explorer.MSOfficeAddIn

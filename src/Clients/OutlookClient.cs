@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using NetOffice.OutlookApi;
-using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 namespace GDrive.Explorer.MSOfficeAddIn.Clients

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 using NetOffice.PowerPointApi;
 
 namespace GDrive.Explorer.MSOfficeAddIn.Clients
