@@ -65,7 +65,7 @@ namespace GDrive.Explorer.MSOfficeAddIn
             if ((startindex = command.IndexOf("\"%1\"")) > 0)
             {
                 //Remove " and %1 and add file name
-                System.Diagnostics.Process.Start(command.Substring(0, startindex).TrimEnd('"'), "\"" + file + "\"");
+                System.Diagnostics.Process.Start(command.Substring(0, startindex).Trim('"', ' '), "\"" + file + "\"");
             }
         }
 
