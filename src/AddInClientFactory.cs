@@ -34,9 +34,9 @@ namespace GDrive.Explorer.MSOfficeAddIn
                     {
                         try
                         {
-                            // Excel and PowerPoint share one key, so Excel is tried first and
-                            // PowerPoint is used when Excel is not running.
-                            obj = Activator.CreateInstance(typeof(Clients.ExcelClient)) as IAddInClient;
+                            // Excel and PowerPoint share one key, so the host's name tells them apart;
+                            // PowerPoint is used when that fails.
+                            obj = Activator.CreateInstance(new NetOffice.ExcelApi.Application(null, currentModuleApplication).Name == "Microsoft Excel" ? typeof(Clients.ExcelClient) : typeof(Clients.PowerPointClient)) as IAddInClient;
                         }
                         catch 
                         {

@@ -95,7 +95,7 @@ namespace GDrive.Explorer.MSOfficeAddIn
                 if (command == null)
                 {
                     command = "";
-                    var registryKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Classes\*\shell\MyGDrive\command");
+                    using (var registryKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Classes\*\shell\MyGDrive\command"))
                     if (registryKey != null)
                     {
                         // The default value holds the full shell command line with its "%1"

@@ -8,11 +8,9 @@ using Xunit;
 
 namespace GDrive.Explorer.MSOfficeAddIn.Tests
 {
-    /// <summary>
-    /// Runs the add-in in OfficeHost with MyGDrive registered in the ordinary form "<program>" "%1",
-    /// from a folder whose path has a space. The tests share the user's registry: they stay in this
-    /// one class, whose tests xunit runs one at a time, and each puts back the verb it found.
-    /// </summary>
+    // Runs the add-in in OfficeHost with MyGDrive registered in the ordinary form "<program>" "%1",
+    // from a folder whose path has a space. The tests share the user's registry: they stay in this
+    // one class, whose tests xunit runs one at a time, and each puts back the verb it found.
     public class SendTests : IDisposable
     {
         const string Verb = @"SOFTWARE\Classes\*\shell\MyGDrive";
@@ -50,14 +48,12 @@ namespace GDrive.Explorer.MSOfficeAddIn.Tests
             return document;
         }
 
-        /// <summary>
-        /// Runs OfficeHost with no display; returns the file that arrives in a new MyGDrive folder
-        /// within five seconds, or null.
-        /// </summary>
-        string Send(string application, string document)
+        // Runs OfficeHost with no display; returns the file that arrives in a new MyGDrive folder
+        // within five seconds, or null.
+        string Send(params string[] args)
         {
             string drive = Path.Combine(folder, Guid.NewGuid().ToString());
-            var start = new ProcessStartInfo(Path.Combine(Bin, "OfficeHost.exe"), application + " \"" + document + "\"") { UseShellExecute = false };
+            var start = new ProcessStartInfo(Path.Combine(Bin, "OfficeHost.exe"), string.Join(" ", args.Select(a => "\"" + a + "\""))) { UseShellExecute = false };
             start.EnvironmentVariables.Remove("DISPLAY");
             start.EnvironmentVariables["MYGDRIVE_DIR"] = drive;
             start.EnvironmentVariables["TMPDIR"] = folder;
@@ -75,13 +71,13 @@ namespace GDrive.Explorer.MSOfficeAddIn.Tests
         }
 
         [Theory]
-        [InlineData("word", "report.docx")]
-        [InlineData("excel", "book.xlsx")]
-        [InlineData("powerpoint", "deck.pptx")] // Excel is not running, so the factory falls back to PowerPoint.
-        public void SendsTheActiveSavedDocument(string application, string name)
+        [InlineData("word", "report.docx", "excel")]
+        [InlineData("excel", "book.xlsx", "powerpoint")]
+        [InlineData("powerpoint", "deck.pptx", "excel")]
+        public void SendsTheHostsActiveSavedDocument(string application, string name, string beside)
         {
             string document = SavedDocument(name);
-            string sent = Send(application, document);
+            string sent = Send(application, document, beside, SavedDocument("other"));
             Assert.Equal(name, Path.GetFileName(sent));
             Assert.Equal(File.ReadAllBytes(document), File.ReadAllBytes(sent));
         }

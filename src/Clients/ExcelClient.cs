@@ -9,8 +9,7 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         Application app;
         public ExcelClient()
         {
-            // Binds to the running Excel instance; throws when Excel is not active, which the
-            // factory uses to fall back to PowerPoint.
+            // Binds to the running Excel instance; throws when Excel is not active.
             object obj= Marshal.GetActiveObject("Excel.Application");
             app = new Application(null, obj);
         }

@@ -21,9 +21,9 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         {
             get
             {
-                // The cast gives null when the open item is not a mail, and the next line then
-                // throws; OnAction shows that as an error box.
-                MailItem mail = app.ActiveInspector().CurrentItem as MailItem;
+                // The open item, else the first one selected in the main window; the cast gives null
+                // when it is not a mail, and the next line then throws; OnAction shows that as an error box.
+                MailItem mail = (app.ActiveInspector()?.CurrentItem ?? app.ActiveExplorer().Selection[1]) as MailItem;
                 // An empty subject still yields a usable file name by stamping the creation time
                 // down to the second.
                 string mailSubject = string.IsNullOrEmpty(mail.Subject) ? ("No Subject - " + mail.CreationTime.ToString("yyyyMMddHHmmss")) : mail.Subject;

@@ -19,9 +19,7 @@ namespace NetOffice
         protected object Call(string name, params object[] args) => Invoke(proxy, name, BindingFlags.InvokeMethod, args);
     }
 
-    /// <summary>
-    /// A workbook, document or presentation; an unsaved one has an empty Path.
-    /// </summary>
+    // A workbook, document or presentation; an unsaved one has an empty Path.
     public abstract class HostFile : HostObject
     {
         protected HostFile(object proxy) : base(proxy) { }
@@ -36,6 +34,7 @@ namespace NetOffice.ExcelApi
     {
         public Application(object parent, object proxy) : base(proxy) { }
         public Workbook ActiveWorkbook => new Workbook(Get("ActiveWorkbook"));
+        public string Name => (string)Get("Name");
     }
 
     public class Workbook : HostFile { public Workbook(object proxy) : base(proxy) { } }
@@ -68,24 +67,29 @@ namespace NetOffice.OutlookApi
     public class Application : HostObject
     {
         public Application(object parent, object proxy) : base(proxy) { }
-        public Inspector ActiveInspector() => new Inspector(Call("ActiveInspector"));
+        public Inspector ActiveInspector() => Call("ActiveInspector") is object proxy ? new Inspector(proxy) : null;
+        public Explorer ActiveExplorer() => new Explorer(Call("ActiveExplorer"));
+
+        // A MailItem when the item is a mail (its Class is olMail, 43), else the item as it is.
+        internal static object Item(object item) => Equals(Invoke(item, "Class", BindingFlags.GetProperty), 43) ? new MailItem(item) : item;
     }
 
     public class Inspector : HostObject
     {
         public Inspector(object proxy) : base(proxy) { }
+        public object CurrentItem => Application.Item(Get("CurrentItem"));
+    }
 
-        /// <summary>
-        /// The open item: a MailItem when it is a mail (its Class is olMail, 43), else the item as it is.
-        /// </summary>
-        public object CurrentItem
-        {
-            get
-            {
-                object item = Get("CurrentItem");
-                return Equals(Invoke(item, "Class", BindingFlags.GetProperty), 43) ? new MailItem(item) : item;
-            }
-        }
+    public class Explorer : HostObject
+    {
+        public Explorer(object proxy) : base(proxy) { }
+        public Selection Selection => new Selection(Get("Selection"));
+    }
+
+    public class Selection : HostObject
+    {
+        public Selection(object proxy) : base(proxy) { }
+        public object this[int index] => Application.Item(Call("Item", index));
     }
 
     public class MailItem : HostObject

@@ -13,9 +13,7 @@ namespace NetOffice.Tools
     public delegate void OnStartupCompleteEventHandler(ref Array custom);
     public delegate void OnDisconnectionEventHandler(ext_DisconnectMode RemoveMode, ref Array custom);
 
-    /// <summary>
-    /// What Office calls of an add-in as it loads and unloads it.
-    /// </summary>
+    // What Office calls of an add-in as it loads and unloads it.
     public interface IDTExtensibility2
     {
         void OnConnection(object Application, ext_ConnectMode ConnectMode, object AddInInst, ref Array custom);
@@ -74,9 +72,7 @@ namespace NetOffice.OfficeApi.Tools
             OnDisconnection?.Invoke(RemoveMode, ref custom);
         }
 
-        /// <summary>
-        /// The ribbon that Office asks for: the embedded resource that the add-in's [CustomUI] names.
-        /// </summary>
+        // The ribbon that Office asks for: the embedded resource that the add-in's [CustomUI] names.
         public string GetCustomUI(string RibbonID)
         {
             Type type = GetType();

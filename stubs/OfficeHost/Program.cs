@@ -1,7 +1,7 @@
 // Stands in for Office and for COM, which this machine does not have:
-//   mono OfficeHost.exe <word|excel|powerpoint|outlook> <document path | mail subject>
-// runs that application with one open document (or, for outlook, an open mail), registers it in
-// a stand-in for COM's running-object table, and loads and clicks the add-in as Office does.
+//   mono OfficeHost.exe <word|excel|powerpoint|outlook> <document path | mail subject> [<application> <document>]...
+// runs each application given with one open document (or, for outlook, a mail), registers it in
+// a stand-in for COM's running-object table, and loads and clicks the add-in in the first as Office does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,20 +35,21 @@ namespace OfficeHost
         public object CurrentItem { get; set; }
     }
 
-    /// <summary>
-    /// A running Office application; ToString gives the name that Office's object has in .NET.
-    /// </summary>
+    // A running Office application; ToString gives the name that Office's object has in .NET.
     public abstract class App
     {
         readonly string typeName;
-        public readonly string RibbonId;
+        public readonly string[] RibbonIds;
         public object Open;
+        public string Window;
 
-        protected App(string typeName, string ribbonId)
+        protected App(string typeName, params string[] ribbonIds)
         {
             this.typeName = typeName;
-            RibbonId = ribbonId;
+            RibbonIds = ribbonIds;
         }
+
+        public string Name => "Microsoft " + GetType().Name;
 
         public RegisterIn Product => (RegisterIn)Enum.Parse(typeof(RegisterIn), GetType().Name);
         public override string ToString() => typeName;
@@ -74,8 +75,13 @@ namespace OfficeHost
 
     public class Outlook : App
     {
-        public Outlook() : base("Microsoft.Office.Interop.Outlook.ApplicationClass", "Microsoft.Outlook.Mail.Read") { }
-        public Inspector ActiveInspector() => new Inspector { CurrentItem = Open };
+        public Outlook() : base("Microsoft.Office.Interop.Outlook.ApplicationClass", "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read") { }
+
+        // The mail is selected in the main window (the application here), then opened in its own.
+        public Inspector ActiveInspector() => Window.EndsWith(".Read") ? new Inspector { CurrentItem = Open } : null;
+        public Outlook ActiveExplorer() => this;
+        public Outlook Selection => this;
+        public object Item(int index) => new[] { Open }[index - 1];
     }
 
     class RibbonControl : IRibbonControl
@@ -83,9 +89,7 @@ namespace OfficeHost
         public string Id { get; set; }
     }
 
-    /// <summary>
-    /// COM's running-object table, which Mono lacks: Marshal.GetActiveObject answers from it.
-    /// </summary>
+    // COM's running-object table, which Mono lacks: Marshal.GetActiveObject answers from it.
     [HarmonyPatch(typeof(Marshal), nameof(Marshal.GetActiveObject))]
     static class RunningObjectTable
     {
@@ -108,11 +112,15 @@ namespace OfficeHost
         static void Main(string[] args)
         {
             new Harmony("OfficeHost").PatchAll();
-            var app = (App)Activator.CreateInstance(Type.GetType("OfficeHost." + args[0], true, true));
-            string file = app is Outlook ? null : Path.GetFullPath(args[1]);
-            app.Open = file == null ? (object)new Mail { Subject = args[1] }
-                : new Document { Path = File.Exists(file) ? Path.GetDirectoryName(file) : "", Name = Path.GetFileName(file) };
-            RunningObjectTable.Running[app.Product + ".Application"] = app;
+            App app = null;
+            for (int i = args.Length - 2; i >= 0; i -= 2) // the first is the host; the others run beside it
+            {
+                app = (App)Activator.CreateInstance(Type.GetType("OfficeHost." + args[i], true, true));
+                string file = app is Outlook ? null : Path.GetFullPath(args[i + 1]);
+                app.Open = file == null ? (object)new Mail { Subject = args[i + 1] }
+                    : new Document { Path = File.Exists(file) ? Path.GetDirectoryName(file) : "", Name = Path.GetFileName(file) };
+                RunningObjectTable.Running[app.Product + ".Application"] = app;
+            }
 
             Type type = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GDrive.Explorer.MSOfficeAddIn.dll"))
                 .GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == AddInProgId);
@@ -125,7 +133,8 @@ namespace OfficeHost
             Array custom = new object[0];
             extensibility.OnConnection(app, ext_ConnectMode.ext_cm_Startup, addin, ref custom);
             extensibility.OnStartupComplete(ref custom);
-            foreach (var button in XDocument.Parse(addin.GetCustomUI(app.RibbonId)).Descendants().Where(e => e.Name.LocalName == "button"))
+            foreach (string ribbonId in app.RibbonIds)
+            foreach (var button in XDocument.Parse(addin.GetCustomUI(app.Window = ribbonId)).Descendants().Where(e => e.Name.LocalName == "button"))
             {
                 var control = new RibbonControl { Id = (string)button.Attribute("id") };
                 type.GetMethod((string)button.Attribute("onAction")).Invoke(addin, new object[] { control });
