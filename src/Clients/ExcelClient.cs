@@ -10,8 +10,7 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         public ExcelClient()
         {
             // Binds to the running Excel instance; throws when Excel is not active.
-            object obj= Marshal.GetActiveObject("Excel.Application");
-            app = new Application(null, obj);
+            app = new Application(null, Marshal.GetActiveObject("Excel.Application"));
         }
 
         public override string ActiveDocument

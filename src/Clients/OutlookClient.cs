@@ -13,8 +13,7 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         {
             // Attaches to the already running Outlook instance; throws if none is registered as
             // active.
-            object obj = Marshal.GetActiveObject("Outlook.Application");
-            app = new Application(null, obj);
+            app = new Application(null, Marshal.GetActiveObject("Outlook.Application"));
         }
 
         public override string ActiveDocument

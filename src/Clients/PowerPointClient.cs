@@ -11,8 +11,7 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         {
             // Binds to the running PowerPoint instance rather than the add-in's own host
             // reference.
-            object obj = Marshal.GetActiveObject("PowerPoint.Application");
-            app = new Application(null, obj);
+            app = new Application(null, Marshal.GetActiveObject("PowerPoint.Application"));
         }
 
         public override string ActiveDocument

@@ -11,8 +11,7 @@ namespace GDrive.Explorer.MSOfficeAddIn.Clients
         public WordClient()
         {
             // Attaches to the running Word instance; throws when Word is not registered as active.
-            object obj = Marshal.GetActiveObject("Word.Application");
-            app = new Application(null, obj);
+            app = new Application(null, Marshal.GetActiveObject("Word.Application"));
         }
 
         public override string ActiveDocument
