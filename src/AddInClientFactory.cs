@@ -20,7 +20,7 @@ namespace GDrive.Explorer.MSOfficeAddIn
         {
             get
             {
-                IAddInClient obj = null;
+                IAddInClient client = null;
                 Type clientType = null;
                 if (clientDictionary.TryGetValue(currentModule,out clientType))
                 {
@@ -28,7 +28,7 @@ namespace GDrive.Explorer.MSOfficeAddIn
                     {
                         // A new client is created on every access, so each click reattaches to the
                         // running application.
-                        obj = Activator.CreateInstance(clientType) as IAddInClient;
+                        client = Activator.CreateInstance(clientType) as IAddInClient;
                     }
                     else
                     {
@@ -36,16 +36,16 @@ namespace GDrive.Explorer.MSOfficeAddIn
                         {
                             // Excel and PowerPoint share one key, so the host's name tells them apart;
                             // PowerPoint is used when that fails.
-                            obj = Activator.CreateInstance(new NetOffice.ExcelApi.Application(null, currentModuleApplication).Name == "Microsoft Excel" ? typeof(Clients.ExcelClient) : typeof(Clients.PowerPointClient)) as IAddInClient;
+                            client = Activator.CreateInstance(new NetOffice.ExcelApi.Application(null, currentModuleApplication).Name == "Microsoft Excel" ? typeof(Clients.ExcelClient) : typeof(Clients.PowerPointClient)) as IAddInClient;
                         }
                         catch 
                         {
-                            obj = Activator.CreateInstance(typeof(Clients.PowerPointClient)) as IAddInClient;
+                            client = Activator.CreateInstance(typeof(Clients.PowerPointClient)) as IAddInClient;
                         }
                     }
                 }
 
-                return obj;
+                return client;
             }
         }
 
